@@ -1,0 +1,56 @@
+using System;
+using Xilium.CefGlue;
+
+namespace Infragistics.Prototypes.Shell.Win.Render
+{
+	public enum RenderErrorCode
+	{
+		Ok = 0,
+		DllNotFound = 1,
+		CefRuntimeError = 2,
+		UnknownError = 3,
+	}
+
+	public static class Program
+	{
+		[STAThread]
+		private static int Main(string[] args)
+		{
+			try {
+				// Each load failure maps to its own exit code, and the message goes to standard
+				// error for the launching process.
+				CefRuntime.Load();
+			} catch (DllNotFoundException ex) {
+				Console.Error.Write(ex.Message);
+
+				return (int) RenderErrorCode.DllNotFound;
+			} catch (CefRuntimeException ex) {
+				Console.Error.Write(ex.Message);
+
+				return (int) RenderErrorCode.CefRuntimeError;
+			} catch (Exception ex) {
+				Console.Error.Write(ex.Message);
+
+				return (int) RenderErrorCode.UnknownError;
+			}
+
+			try {
+				var mainArgs = new CefMainArgs(args);
+				var app = new RenderApp();
+
+				var exitCode = CefRuntime.ExecuteProcess(mainArgs, app, IntPtr.Zero);
+				// -1 means this is not a CEF subprocess, so control falls through to shutdown and
+				// returns Ok.
+				if (exitCode != -1) {
+					return exitCode;
+				}
+			} catch (Exception) {
+				return (int) RenderErrorCode.UnknownError;
+			}
+
+			CefRuntime.Shutdown();
+
+			return (int) RenderErrorCode.Ok;
+		}
+	}
+}
