@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 using Xilium.CefGlue;
 
 namespace Infragistics.Prototypes.Shell.Win.Render
@@ -39,11 +40,14 @@ namespace Infragistics.Prototypes.Shell.Win.Render
 				var app = new RenderApp();
 
 				var exitCode = CefRuntime.ExecuteProcess(mainArgs, app, IntPtr.Zero);
-				// -1 means this is not a CEF subprocess, so control falls through to shutdown and
-				// returns Ok.
+				// -1 means this is not a CEF subprocess but the browser process: it shows the main
+				// window, then falls through to shutdown and returns Ok once the window closes.
 				if (exitCode != -1) {
 					return exitCode;
 				}
+
+				CefRuntime.Initialize(mainArgs, new CefSettings { MultiThreadedMessageLoop = true }, app, IntPtr.Zero);
+				Application.Run(new MainForm { StartUrl = args.Length > 0 ? args[0] : "about:blank" });
 			} catch (Exception) {
 				return (int) RenderErrorCode.UnknownError;
 			}

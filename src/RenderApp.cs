@@ -1,5 +1,4 @@
 using Xilium.CefGlue;
-using Infragistics.Prototypes.CEF;
 
 namespace Infragistics.Prototypes.Shell.Win.Render
 {
