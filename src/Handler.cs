@@ -33,8 +33,8 @@ namespace Infragistics.Prototypes.Shell.Win.Render
                 m.Arguments.SetInt(1, arguments[1].GetIntValue());
             }
 
-            // Forward the JavaScript call to the browser process.
-            Browser.SendProcessMessage(CefProcessId.Browser, m);
+            // Forward the JavaScript call to the browser process, through the calling page's browser.
+            CefV8Context.GetCurrentContext().GetBrowser().SendProcessMessage(CefProcessId.Browser, m);
 
             // Every call returns undefined to the page and never raises a JavaScript exception.
             returnValue = CefV8Value.CreateUndefined();

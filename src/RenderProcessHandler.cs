@@ -18,8 +18,8 @@ namespace Infragistics.Prototypes.Shell.Win.Render
         /// </summary>
         public RenderProcessHandler()
         {
-            // One handler serves every browser in this process, and its Browser is whichever one
-            // was created last.
+            // One handler serves every browser in this process, and sends each call through the
+            // browser of the page that made it.
             _handler = new Handler();
         }
 

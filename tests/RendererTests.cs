@@ -36,6 +36,15 @@ public class RendererTests
     }
 
     [Fact]
+    public void AppCallsOutliveAnotherBrowsersDestruction()
+    {
+        var exitCode = Run("browser 2\ndestroy 2\nbrowser 1\napp.close()\n", out var output);
+
+        Assert.Equal(0, exitCode);
+        Assert.Equal("close\n", output);
+    }
+
+    [Fact]
     public void LinkClicksAndFormSubmissionsAreCancelled()
     {
         var exitCode = Run("navigate LinkClicked\nnavigate FormSubmitted\nnavigate FormResubmitted\nnavigate Reload\nnavigate BackForward\nnavigate Other\n", out var output);

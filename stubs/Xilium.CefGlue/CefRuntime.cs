@@ -1,6 +1,7 @@
 // Stand-in for the Xilium.CefGlue binding and Chromium's renderer process: only the members that
 // Render calls. Standard input stands in for the channel from the browser process (page script,
-// or "navigate <CefNavigationType>"), standard output for the channel to it; Jint runs the script.
+// "navigate <CefNavigationType>", "browser <id>" or "destroy <id>"), standard output for the channel
+// to it; Jint runs each browser's page script.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +14,7 @@ namespace Xilium.CefGlue
 {
     public static class CefRuntime
     {
-        private static Engine _page;
+        private static List<Action<CefV8Context>> _extensions;
 
         public static void Load() { }
 
@@ -21,43 +22,58 @@ namespace Xilium.CefGlue
 
         public static void Initialize(CefMainArgs args, CefSettings settings, CefApp app, IntPtr windowsSandboxInfo) { }
 
+        /// <summary>Starts in browser "1"; "browser id" creates or selects a browser for the lines after it.</summary>
         public static int ExecuteProcess(CefMainArgs args, CefApp app, IntPtr windowsSandboxInfo)
         {
             if (!args.Args.Contains("--type=renderer"))
                 return -1;
-            _page = new Engine();
+            _extensions = new List<Action<CefV8Context>>();
             var handler = app.GetRenderProcessHandler();
             handler.OnWebKitInitialized();
-            var browser = new CefBrowser();
-            handler.OnBrowserCreated(browser);
-            string line;
-            while ((line = Console.In.ReadLine()) != null)
+            var browsers = new Dictionary<string, CefBrowser>();
+            string line = "browser 1";
+            CefBrowser browser = null;
+            do
             {
-                if (line.StartsWith("navigate "))
+                var words = line.Split(' ');
+                if (words[0] == "navigate")
                 {
-                    var type = (CefNavigationType)Enum.Parse(typeof(CefNavigationType), line.Substring(9));
+                    var type = (CefNavigationType)Enum.Parse(typeof(CefNavigationType), words[1]);
                     Console.Out.WriteLine(handler.OnBeforeNavigation(browser, new CefFrame(), new CefRequest(), type, false) ? "cancelled" : "navigated");
                 }
-                else
-                    _page.Execute(line);
+                else if (words[0] == "browser" && !browsers.TryGetValue(words[1], out browser))
+                {
+                    browsers[words[1]] = browser = new CefBrowser();
+                    handler.OnBrowserCreated(browser);
+                    _extensions.ForEach(install => install(browser.Context));
+                }
+                else if (words[0] == "destroy")
+                {
+                    handler.OnBrowserDestroyed(browsers[words[1]]);
+                    browsers.Remove(words[1]);
+                }
+                else if (words[0] != "browser")
+                    browser.Context.Execute(line);
             }
-            handler.OnBrowserDestroyed(browser);
+            while ((line = Console.In.ReadLine()) != null);
+            foreach (var open in browsers.Values)
+                handler.OnBrowserDestroyed(open);
             return 0;
         }
 
-        /// <summary>Runs the extension in the page, each <c>native function f();</c> calling the handler.</summary>
+        /// <summary>Runs the extension in each page, each <c>native function f();</c> calling the handler.</summary>
         public static void RegisterExtension(string extensionName, string javascriptCode, CefV8Handler handler)
         {
-            _page.Execute(Regex.Replace(javascriptCode, @"native function (\w+)\(\);", m =>
+            _extensions.Add(context => context.Execute(Regex.Replace(javascriptCode, @"native function (\w+)\(\);", m =>
             {
                 var name = m.Groups[1].Value;
-                _page.SetValue("$native_" + name, new ClrFunction(_page, name, (self, arguments) =>
+                context.Engine.SetValue("$native_" + name, new ClrFunction(context.Engine, name, (self, arguments) =>
                 {
                     handler.Execute(name, new CefV8Value(self), arguments.Select(a => new CefV8Value(a)).ToArray(), out var returnValue, out _);
                     return returnValue.Value;
                 }));
                 return "var " + name + " = $native_" + name + ";";
-            }));
+            })));
         }
     }
 
@@ -101,6 +117,10 @@ namespace Xilium.CefGlue
 
     public class CefBrowser
     {
+        internal readonly CefV8Context Context;
+
+        internal CefBrowser() { Context = new CefV8Context(this); }
+
         /// <summary>Writes the message name and its int arguments in index order as one line.</summary>
         public void SendProcessMessage(CefProcessId target, CefProcessMessage message)
         {
@@ -127,6 +147,28 @@ namespace Xilium.CefGlue
     public abstract class CefV8Handler
     {
         protected internal abstract bool Execute(string name, CefV8Value obj, CefV8Value[] arguments, out CefV8Value returnValue, out string exception);
+    }
+
+    public class CefV8Context
+    {
+        private static CefV8Context _current;
+        private readonly CefBrowser _browser;
+        internal readonly Engine Engine = new Engine();
+
+        internal CefV8Context(CefBrowser browser) { _browser = browser; }
+
+        /// <summary>The context whose script is running.</summary>
+        public static CefV8Context GetCurrentContext() { return _current; }
+
+        public CefBrowser GetBrowser() { return _browser; }
+
+        internal void Execute(string script)
+        {
+            var entered = _current;
+            _current = this;
+            try { Engine.Execute(script); }
+            finally { _current = entered; }
+        }
     }
 
     public class CefV8Value
