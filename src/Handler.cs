@@ -17,7 +17,7 @@ namespace Infragistics.Prototypes.Shell.Win.Render
         }
 
         /// <summary>
-        /// Provides term <c>CefV8Handler.Execute(...)</c> on the implementor.
+        /// Provides implementation of <c>CefV8Handler.Execute(...)</c> on the implementor.
         /// </summary>
         protected override bool Execute(string name, CefV8Value obj, CefV8Value[] arguments, out CefV8Value returnValue, out string exception)
         {

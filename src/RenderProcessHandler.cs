@@ -45,7 +45,7 @@ namespace Infragistics.Prototypes.Shell.Win.Render
         }
 
         /// <summary>
-        /// Provides term <c>CefRenderProcessHandler.OnWebKitInitialized()</c> on the implementor.
+        /// Provides implementation of <c>CefRenderProcessHandler.OnWebKitInitialized()</c> on the implementor.
         /// </summary>
         protected override void OnWebKitInitialized()
         {
@@ -56,7 +56,7 @@ namespace Infragistics.Prototypes.Shell.Win.Render
         }
 
         /// <summary>
-        /// Provides term <c>CefRenderProcessHandler.OnBrowserCreated(CefBrowser browser)</c> on the implementor.
+        /// Provides implementation of <c>CefRenderProcessHandler.OnBrowserCreated(CefBrowser browser)</c> on the implementor.
         /// </summary>
         protected override void OnBrowserCreated(CefBrowser browser)
         {
@@ -73,7 +73,7 @@ namespace Infragistics.Prototypes.Shell.Win.Render
         }
 
         /// <summary>
-        /// Provides term <c>CefRenderProcessHandler.OnBeforeNavigation(CefBrowser browser, CefFrame frame,
+        /// Provides implementation of <c>CefRenderProcessHandler.OnBeforeNavigation(CefBrowser browser, CefFrame frame,
         /// CefRequest request, CefNavigationType navigationType, bool isRedirect)</c> on the implementor.
         /// </summary>
         protected override bool OnBeforeNavigation(CefBrowser browser, CefFrame frame, CefRequest request, CefNavigationType navigationType, bool isRedirect)
