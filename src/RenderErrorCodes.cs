@@ -1,5 +1,3 @@
-using Infragistics.Prototypes.Shell.Win.Render;
-
 namespace Infragistics.Prototypes.Shell.Win.Render
 {
 	/// <summary>
